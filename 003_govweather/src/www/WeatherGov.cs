@@ -106,4 +106,50 @@ namespace gov.weather.www {
         /// <remarks/>
         Ndfd_KmlPoint,
     }
+    
+    /// <remarks/>
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Web.Services.WebServiceBindingAttribute(Name="ndfdXMLBinding", Namespace="http://www.weather.gov/forecasts/xml/DWMLgen/wsdl/ndfdXML.wsdl")]
+    public class ndfdXML : System.Web.Services.Protocols.SoapHttpClientProtocol {
+        
+        /// <remarks/>
+        public ndfdXML() {
+            this.Url = "http://www.weather.gov/forecasts/xml/SOAP_server/ndfdXMLserver.php";
+        }
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapRpcMethodAttribute("http://www.weather.gov/forecasts/xml/DWMLgen/wsdl/ndfdXML.wsdl#LatLonListZipCode", RequestNamespace="http://www.weather.gov/forecasts/xml/DWMLgen/wsdl/ndfdXML.wsdl", ResponseNamespace="http://www.weather.gov/forecasts/xml/DWMLgen/wsdl/ndfdXML.wsdl")]
+        [return: System.Xml.Serialization.SoapElementAttribute("listLatLonOut")]
+        public string LatLonListZipCode(string zipCodeList) {
+            object[] results = this.Invoke("LatLonListZipCode", new object[] {
+                        zipCodeList});
+            return ((string)(results[0]));
+        }
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapRpcMethodAttribute("http://www.weather.gov/forecasts/xml/DWMLgen/wsdl/ndfdXML.wsdl#NDFDgenByDay", RequestNamespace="http://www.weather.gov/forecasts/xml/DWMLgen/wsdl/ndfdXML.wsdl", ResponseNamespace="http://www.weather.gov/forecasts/xml/DWMLgen/wsdl/ndfdXML.wsdl")]
+        [return: System.Xml.Serialization.SoapElementAttribute("dwmlByDayOut")]
+        public string NDFDgenByDay(decimal latitude, decimal longitude, [System.Xml.Serialization.SoapElementAttribute(DataType="date")] System.DateTime startDate, [System.Xml.Serialization.SoapElementAttribute(DataType="integer")] string numDays, formatType format) {
+            object[] results = this.Invoke("NDFDgenByDay", new object[] {
+                        latitude,
+                        longitude,
+                        startDate,
+                        numDays,
+                        format});
+            return ((string)(results[0]));
+        }
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapRpcMethodAttribute("http://www.weather.gov/forecasts/xml/DWMLgen/wsdl/ndfdXML.wsdl#NDFDgenByDayLatLonList", RequestNamespace="http://www.weather.gov/forecasts/xml/DWMLgen/wsdl/ndfdXML.wsdl", ResponseNamespace="http://www.weather.gov/forecasts/xml/DWMLgen/wsdl/ndfdXML.wsdl")]
+        [return: System.Xml.Serialization.SoapElementAttribute("dwmlByDayOut")]
+        public string NDFDgenByDayLatLonList(string listLatLon, [System.Xml.Serialization.SoapElementAttribute(DataType="date")] System.DateTime startDate, [System.Xml.Serialization.SoapElementAttribute(DataType="integer")] string numDays, formatType format) {
+            object[] results = this.Invoke("NDFDgenByDayLatLonList", new object[] {
+                        listLatLon,
+                        startDate,
+                        numDays,
+                        format});
+            return ((string)(results[0]));
+        }
+    }
 }

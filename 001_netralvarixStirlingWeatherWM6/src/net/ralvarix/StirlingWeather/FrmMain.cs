@@ -6,6 +6,7 @@ using System.Threading;
 using System.IO;
 using System.Reflection;
 using gov.weather;
+using net.ralvarix.StirlingWeather.WM6;
 
 using Stirling = net.ralvarix.StirlingWeather.Library;
 
@@ -760,7 +761,7 @@ namespace net.ralvarix.StirlingWeather
 		}
 		private void menuItemAbout_Click(object sender, System.EventArgs e)
 		{
-			About about = new About();
+			FrmAbout about = new FrmAbout();
 			about.ShowDialog();
 		}
 
