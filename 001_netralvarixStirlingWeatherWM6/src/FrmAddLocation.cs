@@ -64,8 +64,9 @@ namespace net.ralvarix.StirlingWeather.WM6
 
 		private void menuItemOk_Click(object sender, System.EventArgs e)
 		{
+			// Setting the result closes the modal dialog; a Close after it would close it under Mono
+			// even when Closing kept it open for the ZIP code.
 			this.DialogResult = DialogResult.OK;
-			this.Close();		
 		}
 
 		private void FrmAddLocation_Load(object sender, System.EventArgs e)
@@ -115,7 +116,7 @@ namespace net.ralvarix.StirlingWeather.WM6
 
 		private void FrmAddLocation_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			// OK is set before Close, so the check runs only on Done. Cancelling keeps the form
+			// OK is set only by Done, so the check runs only on Done. Cancelling keeps the form
 			// open for correction. Only the trimmed length is checked: "123 " fails, while "12345"
 			// passes.
 			if( this.DialogResult.Equals( DialogResult.OK ) && this.ZipCode.Length < 5 )

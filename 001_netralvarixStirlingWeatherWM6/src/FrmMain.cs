@@ -496,7 +496,8 @@ namespace net.ralvarix.StirlingWeather.WM6
 				if(m_Weather.CachedData.Count == 0)
 				{
 					MessageBox.Show("No locations found.  Stirling Weather will now close.");
-					this.Close();
+					// Closed once Load returns: Mono fails on a main form closed inside its own Load.
+					this.BeginInvoke(new MethodInvoker(this.Close));
 					return;
 				}
 				// -1 means nothing was picked, and the existing SelectedIndex is kept.

@@ -324,6 +324,8 @@ namespace net.ralvarix.StirlingWeather.Library
                 fileStream = File.Create(m_BasePath + "Icons" + Path.DirectorySeparatorChar + iconName);
                 tempImage.Save(fileStream, imageType);
                 fileStream.Close();
+                // An open response keeps its connection, and the next downloads wait for one.
+                response.Close();
 
                 bmpResize = tempImage;
             }
@@ -384,6 +386,7 @@ namespace net.ralvarix.StirlingWeather.Library
                 fileStream = File.Create(m_BasePath + "Radar" + Path.DirectorySeparatorChar + imageName);
                 tempImage.Save(fileStream, imageType);
                 fileStream.Close();
+                response.Close();
 
                 return tempImage;
             }

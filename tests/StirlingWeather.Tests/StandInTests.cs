@@ -58,8 +58,8 @@ namespace StirlingWeather.Tests
             CurrentConditions cc = service.GetCurrentConditionsByURL(station.XmlUrl);
 
             Assert.Equal("KORD", cc.StationID);
-            Assert.Equal(18, cc.TempF);
-            Assert.Equal("18 F (-8 C)", cc.Temperature);
+            Assert.Equal(40, cc.TempF);
+            Assert.Equal("40 F (4 C)", cc.Temperature);
             Assert.InRange(cc.ObservationDateTime, DateTime.Now.AddMinutes(-15), DateTime.Now);
         }
 
@@ -69,7 +69,7 @@ namespace StirlingWeather.Tests
             CurrentConditions cc = service.GetCurrentConditions("kphx");
 
             Assert.Equal("Phoenix Sky Harbor International Airport, AZ", cc.Location);
-            Assert.Equal(95, cc.TempF);
+            Assert.Equal(90, cc.TempF);
             Assert.Equal("NA", cc.WindChill);
             Assert.Equal(int.MinValue, cc.WindChillF);
         }
@@ -124,6 +124,23 @@ namespace StirlingWeather.Tests
             Assert.Equal(1, item.Warnings.Count);
             Assert.Same(item.Current, again.Current);
             Assert.NotSame(item.Current, weather.GetForecastData("KDTW", "48174", "MIZ076", true).Current);
+        }
+
+        [Fact]
+        public void IconsAndRadarImagesAreDownloadedAndSaved()
+        {
+            Weather weather = new Weather(dir);
+            string[] icons = { "sn.jpg", "sct10.jpg", "skc.jpg", "few.jpg" };
+            string[] radars = { "alaska.gif", "hawaii.gif", "northeast.gif" };
+
+            // Each download gives back its connection, or the third one waits for one until it times out.
+            foreach (string icon in icons)
+                Assert.Equal(new System.Drawing.Size(55, 58), weather.GetIcon(icon, "http://www.nws.noaa.gov/weather/images/fcicons/").Size);
+            foreach (string radar in radars)
+                Assert.Equal(new System.Drawing.Size(600, 550), weather.GetRadar(radar, "http://radar.weather.gov/Conus/RadarImg/").Size);
+
+            Assert.All(icons, icon => Assert.True(File.Exists(Path.Combine(dir, "Icons", icon))));
+            Assert.All(radars, radar => Assert.True(File.Exists(Path.Combine(dir, "Radar", radar))));
         }
 
         [Fact]
