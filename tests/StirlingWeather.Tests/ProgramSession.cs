@@ -61,6 +61,7 @@ namespace StirlingWeather.Tests
         private int next;
         private Exception failure;
         private bool dispatched;
+        private Form lastTop;
         private DateTime waitingSince = DateTime.Now;
 
         private ProgramSession(Step[] steps)
@@ -111,8 +112,11 @@ namespace StirlingWeather.Tests
                 }
                 return;
             }
+            // A form acts on the second tick that finds it on top, once its modal loop runs.
             Form top = Top();
-            if (dispatched || next >= steps.Length || top == null || !steps[next].When(top))
+            bool settled = top == lastTop;
+            lastTop = top;
+            if (!settled || dispatched || next >= steps.Length || top == null || !steps[next].When(top))
                 return;
             // The step runs from the form's message queue rather than inside this tick, so that the
             // timer goes on ticking in the modal loops that the step opens.
