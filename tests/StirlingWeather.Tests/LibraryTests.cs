@@ -65,6 +65,9 @@ namespace StirlingWeather.Tests
             warnings.Add(new Warning("Winter Storm Warning", "http://www.weather.gov/alerts/mi.html"));
             weather.CachedData.Add(new WeatherCacheItem(station, "48174", current, forecast, warnings, "MI"));
             weather.SaveConfiguration();
+            // Saved as SaveConfiguration saves a station list that was loaded.
+            Cache.CacheObject(Path.Combine(dir, "Stations.xml"), new StationList("<wx_station_index><station><station_id>KDTW</station_id>" +
+                "<state>MI</state><station_name>Detroit</station_name></station></wx_station_index>"), new Type[] { typeof(Station) });
 
             Weather next = new Weather(dir);
             next.LoadConfiguration();
@@ -77,6 +80,7 @@ namespace StirlingWeather.Tests
             Assert.Equal(31, ((ExtendedForecastDay)Assert.Single(item.Extended)).High);
             Assert.Equal(1, item.Warnings.Count);
             Assert.Equal(warnings.LastModified, item.Warnings.LastModified);
+            Assert.Equal("Detroit", next.Stations.GetStation("KDTW").StationName);
         }
 
         [Fact]

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -100,8 +99,8 @@ namespace StirlingWeather.Tests
 
         private void Tick(object sender, EventArgs e)
         {
-            if (failure == null && next < steps.Length && DateTime.Now - waitingSince > TimeSpan.FromSeconds(30))
-                failure = new TimeoutException("waited for " + steps[next].Name + ", found " + Top());
+            if (failure == null && DateTime.Now - waitingSince > TimeSpan.FromSeconds(30))
+                failure = new TimeoutException("waited for " + (next < steps.Length ? steps[next].Name : "the program to end") + ", found " + Top());
             if (failure != null)
             {
                 // Closes from the last form down, each modal loop as it returns to it.

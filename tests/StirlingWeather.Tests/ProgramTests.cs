@@ -287,7 +287,7 @@ namespace StirlingWeather.Tests
                 Assert.Equal("Before the update", Get<Label>(f, "labelLocation").Text);
                 Menu(f, "Update");
                 Assert.Equal("Detroit Metropolitan Wayne County Airport, MI", Get<Label>(f, "labelLocation").Text);
-                Assert.Equal(1, Get<Panel>(f, "panelWarningLinks").Controls.Count);
+                Assert.Single(Get<Panel>(f, "panelWarningLinks").Controls);
                 Menu(f, "Exit");
             }));
 
