@@ -92,6 +92,7 @@ namespace WeatherGovStandIn
             double rh = Number(s, "humidity");
             double wind = Number(s, "wind_mph");
             double pressure = Number(s, "pressure_in");
+            string millibars = (pressure * 33.8639).ToString("0.0", inv);
             int degrees = (int)Number(s, "wind_deg");
             string direction = new string[] { "North", "Northeast", "East", "Southeast", "South", "Southwest", "West", "Northwest" }[(degrees + 22) % 360 / 45];
 
@@ -129,8 +130,8 @@ namespace WeatherGovStandIn
                 .Append(El("wind_string", wind == 0 ? "Calm" : "From the " + direction + " at " + wind.ToString(inv) + " MPH"))
                 .Append(El("wind_dir", direction)).Append(El("wind_degrees", degrees.ToString(inv)))
                 .Append(El("wind_mph", wind.ToString(inv))).Append(El("wind_gust_mph", "NA"))
-                .Append(El("pressure_string", pressure.ToString("0.00", inv) + "\" (" + (pressure * 33.8639).ToString("0.0", inv) + " mb)"))
-                .Append(El("pressure_mb", (pressure * 33.8639).ToString("0.0", inv))).Append(El("pressure_in", pressure.ToString("0.00", inv)))
+                .Append(El("pressure_string", pressure.ToString("0.00", inv) + "\" (" + millibars + " mb)"))
+                .Append(El("pressure_mb", millibars)).Append(El("pressure_in", pressure.ToString("0.00", inv)))
                 .Append(Temperatures("dewpoint_string", "dewpoint_f", "dewpoint_c", dewpoint))
                 .Append(Temperatures("heat_index_string", "heat_index_f", "heat_index_c", heatIndex))
                 .Append(Temperatures("windchill_string", "windchill_f", "windchill_c", windchill))
