@@ -106,6 +106,7 @@ namespace net.ralvarix.StirlingWeather.WM6
 					MessageBox.Show("Unable to load data for new location.");
 				}
 			}
+			a.Dispose();
 		}
 
 		private void menuItemDelete_Click(object sender, System.EventArgs e)

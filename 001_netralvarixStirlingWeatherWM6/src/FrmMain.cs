@@ -495,6 +495,7 @@ namespace net.ralvarix.StirlingWeather.WM6
 				// app cannot show data, so it closes.
 				if(m_Weather.CachedData.Count == 0)
 				{
+					frmLocations.Dispose();
 					MessageBox.Show("No locations found.  Stirling Weather will now close.");
 					// Closed once Load returns: Mono fails on a main form closed inside its own Load.
 					this.BeginInvoke(new MethodInvoker(this.Close));
@@ -503,6 +504,7 @@ namespace net.ralvarix.StirlingWeather.WM6
 				// -1 means nothing was picked, and the existing SelectedIndex is kept.
 				if(frmLocations.SelectedItem != -1)
 					m_Weather.SelectedIndex = frmLocations.SelectedItem;
+				frmLocations.Dispose();
 			}
 
 			try
@@ -663,6 +665,7 @@ namespace net.ralvarix.StirlingWeather.WM6
 			//Display the About form
 			FrmAbout frm = new FrmAbout();
 			frm.ShowDialog();
+			frm.Dispose();
 		}
 
 		private void menuItemChooseLocation_Click(object sender, System.EventArgs e)
@@ -680,6 +683,7 @@ namespace net.ralvarix.StirlingWeather.WM6
 				}
 				LoadData();
 			}
+			frm.Dispose();
 		}
 
 		private void menuItemClearCache_Click(object sender, System.EventArgs e)
@@ -694,6 +698,7 @@ namespace net.ralvarix.StirlingWeather.WM6
 				frmLocations.ShowDialog();
 				if(m_Weather.CachedData.Count == 0)
 				{
+					frmLocations.Dispose();
 					MessageBox.Show("No locations found.  Stirling Weather will now close.");
 					this.Close();
 					return;
@@ -702,6 +707,7 @@ namespace net.ralvarix.StirlingWeather.WM6
 					m_Weather.SelectedIndex = frmLocations.SelectedItem;
 				else
 					m_Weather.SelectedIndex = 0;
+				frmLocations.Dispose();
 
 				try
 				{

@@ -58,10 +58,17 @@ namespace StirlingWeather.Tests
         public void AddLocationFetchesItAndListsItSelected()
         {
             Reset();
+            FrmLocations locations = null;
+            FrmAddLocation add = null;
 
-            Run(On<FrmLocations>(f => Menu(f, "Add")),
+            Run(On<FrmLocations>(f =>
+                {
+                    locations = f;
+                    Menu(f, "Add");
+                }),
                 On<FrmAddLocation>(f =>
                 {
+                    add = f;
                     Assert.Equal(new[] { "AZ", "IL", "MI" }, Get<ComboBox>(f, "comboBoxState").Items.Cast<string>().ToArray());
                     AddLocation(f, "MI", "Grand Rapids, Gerald R. Ford International Airport", "49512");
                 }),
@@ -78,6 +85,9 @@ namespace StirlingWeather.Tests
                     Assert.Equal(2, Get<Panel>(f, "panelWarningLinks").Controls.Count);
                     Menu(f, "Exit");
                 }));
+
+            Assert.True(add.IsDisposed);
+            Assert.True(locations.IsDisposed);
         }
 
         [Fact]
@@ -106,10 +116,12 @@ namespace StirlingWeather.Tests
             chicago.Current.Location = "An hour ago";
             chicago.Current.ObservationDateTime = DateTime.Now.AddHours(-1);
             weather.SaveConfiguration();
+            FrmLocations selected = null, cancelled = null;
 
             Run(On<FrmMain>(f => Menu(f, "Choose Location")),
                 On<FrmLocations>(f =>
                 {
+                    selected = f;
                     Pick(f, 1);
                     Menu(f, "Select");
                 }),
@@ -120,6 +132,7 @@ namespace StirlingWeather.Tests
                 }),
                 On<FrmLocations>(f =>
                 {
+                    cancelled = f;
                     Pick(f, 0);
                     Menu(f, "Cancel");
                 }),
@@ -128,6 +141,9 @@ namespace StirlingWeather.Tests
                     Assert.Equal("Chicago O'Hare International Airport, IL", Get<Label>(f, "labelLocation").Text);
                     Menu(f, "Exit");
                 }));
+
+            Assert.True(selected.IsDisposed);
+            Assert.True(cancelled.IsDisposed);
         }
 
         [Fact]
@@ -300,15 +316,18 @@ namespace StirlingWeather.Tests
         public void ClearCacheEmptiesItAndAsksForALocationOrCloses()
         {
             Save("KDTW 48174 MIZ076");
+            FrmLocations locations = null;
 
             Run(On<FrmMain>(f => Menu(f, "Clear Cache")),
                 Message("Clearing all cached locations...", "Yes"),
                 On<FrmLocations>(f =>
                 {
+                    locations = f;
                     Assert.Empty(Rows(f));
                     Menu(f, "Cancel");
                 }),
                 Message("No locations found.", "OK"));
+            Assert.True(locations.IsDisposed);
 
             Save("KDTW 48174 MIZ076");
 
@@ -325,10 +344,12 @@ namespace StirlingWeather.Tests
         {
             Save("KDTW 48174 MIZ076");
             string opened = Browser();
+            FrmAbout about = null;
 
             Run(On<FrmMain>(f => Menu(f, "About")),
                 On<FrmAbout>(f =>
                 {
+                    about = f;
                     Assert.Equal("Stirling Weather", Get<Label>(f, "labelTitle").Text);
                     Assert.Equal("Version 1.0.0", Get<Label>(f, "labelVersion").Text);
                     Menu(f, "Legal");
@@ -341,6 +362,8 @@ namespace StirlingWeather.Tests
                     Menu(f, "Done");
                 }),
                 On<FrmMain>(f => Menu(f, "Exit")));
+
+            Assert.True(about.IsDisposed);
         }
 
         [Fact]
