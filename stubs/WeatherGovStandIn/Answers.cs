@@ -53,9 +53,11 @@ namespace WeatherGovStandIn
 
             if (path.EndsWith("/current_obs/index.xml"))
                 return Xml(StationIndex());
-            XmlElement station = Find("station", "id", name.ToUpper());
             if (path.Contains("/current_obs/") && file.EndsWith(".xml"))
+            {
+                XmlElement station = Find("station", "id", name.ToUpper());
                 return station == null ? NotFound() : Xml(Observation(station));
+            }
             if (path.EndsWith("/ndfdXMLserver.php") && method == "POST")
                 return Soap(body);
             if (path.StartsWith("/alerts/") && file == "wwazrssget.php" && uri.Query.StartsWith("?zone="))
