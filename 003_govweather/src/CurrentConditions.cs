@@ -466,8 +466,8 @@ namespace gov.weather
 		}
 
 		/// <summary>
-		/// Returns float.MinValue when the node is missing or not a number; parsing uses the
-		/// current culture.
+		/// Returns float.MinValue when the node is missing or not a number. The feed writes a
+		/// period as the decimal point whatever the machine's culture.
 		/// </summary>
 		private float GetXMLFloat(XmlNode node)
 		{
@@ -475,7 +475,7 @@ namespace gov.weather
 
 			try
 			{
-				val = float.Parse(node.InnerText);
+				val = float.Parse(node.InnerText, System.Globalization.CultureInfo.InvariantCulture);
 			}
 			catch
 			{
@@ -491,7 +491,7 @@ namespace gov.weather
 
 			try
 			{
-				val = decimal.Parse(node.InnerText);
+				val = decimal.Parse(node.InnerText, System.Globalization.CultureInfo.InvariantCulture);
 			}
 			catch
 			{

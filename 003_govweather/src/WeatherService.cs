@@ -193,12 +193,8 @@ namespace gov.weather
         // Assumes the feed has at least one channel; only the first channel is read.
         DateTime lastBuild = rssFeed.Channels[0].LastBuildDate;
 
-        //The time that comes back form NWS server is in GMT, so it gets shifted by a fixed
-        //number of hours depending on whether daylight saving time is in effect.
-        if (TimeZone.CurrentTimeZone.IsDaylightSavingTime(DateTime.Now ))
-          wl.LastModified = lastBuild.ToLocalTime().AddHours(4);
-        else
-          wl.LastModified = lastBuild.ToLocalTime().AddHours(5);
+        //The time that comes back form NWS server is in GMT, so it is turned into local time.
+        wl.LastModified = lastBuild.ToLocalTime();
 
         foreach (RssItem ri in rssFeed.Channels[0].Items)
         {
@@ -222,18 +218,23 @@ namespace gov.weather
       // Uses the same timeout as the SOAP client.
       req.Timeout = Timeout;
       WebResponse resp = req.GetResponse();
-      Stream stream = resp.GetResponseStream();
-      // The body is decoded as ASCII, so any byte above 127 becomes a replacement character rather
-      // than its original text.
-      System.Text.Encoding encode = System.Text.Encoding.GetEncoding("ASCII");
-      StreamReader sr = new StreamReader(stream, encode);
+      string sResponse;
+      try
+      {
+        Stream stream = resp.GetResponseStream();
+        // The body is decoded as UTF-8, which reads ASCII text unchanged.
+        System.Text.Encoding encode = System.Text.Encoding.UTF8;
+        StreamReader sr = new StreamReader(stream, encode);
 
-      string sResponse = sr.ReadToEnd();
-      // The reader, stream and response are closed only on success; an exception while reading
-      // skips these calls.
-      sr.Close();
-      stream.Close();
-      resp.Close();
+        sResponse = sr.ReadToEnd();
+        sr.Close();
+        stream.Close();
+      }
+      finally
+      {
+        // The response is closed also when reading fails, so that its connection is released.
+        resp.Close();
+      }
 
       return sResponse;
     }

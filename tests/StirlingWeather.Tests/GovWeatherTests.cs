@@ -41,6 +41,23 @@ namespace StirlingWeather.Tests
             Assert.Equal(int.MinValue, cc.RelativeHumidity);
             Assert.Equal(int.MinValue, cc.WindChillF);
             Assert.Equal(new DateTimeOffset(2026, 12, 13, 10, 53, 0, TimeSpan.FromHours(-5)).LocalDateTime, cc.ObservationDateTime);
+
+            // The feed's decimal points, read where the culture writes a comma.
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                cc = new CurrentConditions(
+                    "<current_observation><wind_mph>8.1</wind_mph><pressure_in>29.98</pressure_in><visibility_mi>10.00</visibility_mi></current_observation>");
+
+                Assert.Equal(8.1f, cc.WindMPH);
+                Assert.Equal(29.98f, cc.PressureIn);
+                Assert.Equal(10f, cc.Visibility);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         private const string Dwml =

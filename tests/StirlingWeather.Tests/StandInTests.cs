@@ -104,9 +104,8 @@ namespace StirlingWeather.Tests
                 Assert.Equal("Wind Chill Advisory - Cook (Illinois)", w.Text);
                 Assert.Equal("http://www.weather.gov/alerts/il.html#ILZ014.LOTWCYLOT.0900", w.Link);
             }
-            // The feed is built now; GetWarnings shifts its time by the hours of the Eastern zone.
-            int shift = TimeZone.CurrentTimeZone.IsDaylightSavingTime(DateTime.Now) ? 4 : 5;
-            Assert.InRange(zone.LastModified, DateTime.Now.AddHours(shift).AddMinutes(-2), DateTime.Now.AddHours(shift).AddMinutes(2));
+            // The feed is built now, and its time is read as local time.
+            Assert.InRange(zone.LastModified, DateTime.Now.AddMinutes(-2), DateTime.Now.AddMinutes(2));
         }
 
         [Fact]
