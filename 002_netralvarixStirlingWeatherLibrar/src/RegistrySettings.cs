@@ -56,6 +56,9 @@ namespace net.ralvarix.StirlingWeather.Library
                     return null;
 
                 object val = stirling.GetValue(Key);
+                stirling.Close();
+                vendor.Close();
+                software.Close();
 
                 return val;
             }
@@ -83,6 +86,9 @@ namespace net.ralvarix.StirlingWeather.Library
                     stirling = vendor.CreateSubKey("Stirling Weather");
 
                 stirling.SetValue(Key, KeyValue);
+                stirling.Close();
+                vendor.Close();
+                software.Close();
             }
             catch { }
         }
@@ -105,6 +111,9 @@ namespace net.ralvarix.StirlingWeather.Library
 
                 // Passing false means a value that does not exist is not treated as an error.
                 stirling.DeleteValue(Key, false);
+                stirling.Close();
+                vendor.Close();
+                software.Close();
             }
             catch { }
         }

@@ -269,7 +269,7 @@ namespace net.ralvarix.StirlingWeather.Library
             string ext;
             ImageFormat imageType;
             HttpWebRequest request;
-            WebResponse response;
+            WebResponse response = null;
             Bitmap tempImage;
             Stream fileStream;
 
@@ -331,6 +331,9 @@ namespace net.ralvarix.StirlingWeather.Library
             }
             catch (Exception)
             {
+                // A response that could not be read or saved is closed too, releasing its connection.
+                if (response != null)
+                    response.Close();
                 // Any network, decoding or disk failure yields the embedded placeholder image, so
                 // callers always receive a bitmap.
                 bmpResize = new Bitmap(Assembly.GetExecutingAssembly().GetManifestResourceStream("net.ralvarix.StirlingWeather.Library.na.jpg"));
@@ -344,7 +347,7 @@ namespace net.ralvarix.StirlingWeather.Library
             string ext;
             ImageFormat imageType;
             HttpWebRequest request;
-            HttpWebResponse response;
+            HttpWebResponse response = null;
             Bitmap tempImage;
             Stream fileStream;
 
@@ -392,6 +395,8 @@ namespace net.ralvarix.StirlingWeather.Library
             }
             catch (System.Exception)
             {
+                if (response != null)
+                    response.Close();
 
                 // Try to load a saved image
                 if (File.Exists(this.m_BasePath + "Radar" + Path.DirectorySeparatorChar + imageName))
