@@ -95,9 +95,11 @@ namespace net.ralvarix.StirlingWeather.WM6
 					WeatherCacheItem w = m_Weather.GetForecastData(a.SelectedStation.StationID, a.ZipCode, a.Zone);
 					ListViewItem lvi = new ListViewItem(w.Station.StationName + " - " + w.ZipCode);
 					lvi.Tag = w;
-					listViewLocations.Items.Add(lvi);
-					// The new row is last, so it becomes the current selection.
-					SelectItem(listViewLocations.Items.Count - 1);
+					// A station that is saved already gives back its item, which has its row.
+					if( m_Weather.CachedData.IndexOf(w) == listViewLocations.Items.Count )
+						listViewLocations.Items.Add(lvi);
+					// The item's row becomes the current selection.
+					SelectItem(m_Weather.CachedData.IndexOf(w));
 					Cursor.Current = Cursors.Default;
 				} 
 				catch
@@ -135,6 +137,10 @@ namespace net.ralvarix.StirlingWeather.WM6
 				// Removing from only one would pair rows with the wrong data.
 				listViewLocations.Items.RemoveAt(SelectedIndex);
 				((ArrayList) m_Weather.CachedData).RemoveAt(SelectedIndex);
+				// The shown location's index stays within the cache, also when the dialog is
+				// cancelled.
+				if( m_Weather.SelectedIndex >= m_Weather.CachedData.Count )
+					m_Weather.SelectedIndex = m_Weather.CachedData.Count - 1;
 
 				//
 				// Reset current item

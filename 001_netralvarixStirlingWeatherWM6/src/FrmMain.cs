@@ -422,6 +422,9 @@ namespace net.ralvarix.StirlingWeather.WM6
 		}
 		private void LoadExtendedForecast(ExtendedForecast ext)
 		{
+			// The old days are disposed, which frees their handles, before the panel is emptied.
+			for(int i = panelExtended.Controls.Count - 1; i >= 0; i--)
+				panelExtended.Controls[i].Dispose();
 			panelExtended.Controls.Clear();
 			// The loop runs backwards because every day control is docked to the top. Each newly
 			// added control sits above the earlier ones, so adding the last day first leaves day 0
@@ -440,6 +443,8 @@ namespace net.ralvarix.StirlingWeather.WM6
 			labelWarningsLastModified.Text = "Last Updated: " + warnings.LastModified.ToLongDateString() +
 											" " + warnings.LastModified.ToShortTimeString();
 
+			for(int i = panelWarningLinks.Controls.Count - 1; i >= 0; i--)
+				panelWarningLinks.Controls[i].Dispose();
 			panelWarningLinks.Controls.Clear();
 			Font f = new Font("Segoe Condensed", 8F, FontStyle.Regular);
 			// The bitmap exists only to get a Graphics object for MeasureString. It matches the
@@ -469,6 +474,9 @@ namespace net.ralvarix.StirlingWeather.WM6
 				iTabIndex--;
 				panelWarningLinks.Controls.Add(lnk);
 			}
+			// The links keep the font; the bitmap and its Graphics are needed no more.
+			g.Dispose();
+			b.Dispose();
 		}
 		private void Warning_Click(object sender, EventArgs e)
 		{

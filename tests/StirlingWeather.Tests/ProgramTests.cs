@@ -76,6 +76,14 @@ namespace StirlingWeather.Tests
                 {
                     Assert.Equal(new[] { "Grand Rapids, Gerald R. Ford International Airport - 49512" }, Rows(f));
                     Assert.True(Get<ListView>(f, "listViewLocations").Items[0].Selected);
+                    Menu(f, "Add");
+                }),
+                // The same location again keeps its one row.
+                On<FrmAddLocation>(f => AddLocation(f, "MI", "Grand Rapids, Gerald R. Ford International Airport", "49512")),
+                On<FrmLocations>(f =>
+                {
+                    Assert.Equal(new[] { "Grand Rapids, Gerald R. Ford International Airport - 49512" }, Rows(f));
+                    Assert.True(Get<ListView>(f, "listViewLocations").Items[0].Selected);
                     Menu(f, "Select");
                 }),
                 On<FrmMain>(f =>
@@ -165,6 +173,22 @@ namespace StirlingWeather.Tests
                     Assert.Equal("Chicago O'Hare International Airport, IL", Get<Label>(f, "labelLocation").Text);
                     Menu(f, "Exit");
                 }));
+
+            // The shown location, the last one, deleted and the dialog cancelled: the selection
+            // that the timer and the next start read moves to the one left.
+            Save("KDTW 48174 MIZ076", "KORD 60666 ILZ014").SelectedIndex = 1;
+
+            Run(On<FrmMain>(f => Menu(f, "Choose Location")),
+                On<FrmLocations>(f =>
+                {
+                    Menu(f, "Delete Selected");
+                    Menu(f, "Cancel");
+                }),
+                On<FrmMain>(f => Menu(f, "Exit")));
+
+            Weather saved = new Weather(Folder);
+            saved.LoadConfiguration();
+            Assert.Equal("KDTW", ((WeatherCacheItem)saved.CachedData[saved.SelectedIndex]).Station.StationID);
         }
 
         [Fact]

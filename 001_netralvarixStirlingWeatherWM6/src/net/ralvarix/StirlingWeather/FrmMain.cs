@@ -538,6 +538,9 @@ namespace net.ralvarix.StirlingWeather
 		}
 		private void LoadExtendedForecast(ExtendedForecast ext)
 		{
+			// The old days are disposed, which frees their handles, before the tab is emptied.
+			for(int i=tabPageExtended.Controls.Count-1;i>=0;i--)
+				tabPageExtended.Controls[i].Dispose();
 			tabPageExtended.Controls.Clear();
 			// Controls docked Top that are added later sit above earlier ones, so adding the days
 			// last to first leaves the first day at the top.
@@ -634,6 +637,9 @@ namespace net.ralvarix.StirlingWeather
 				}
 			}
 			LoadLocationsList();
+			// The selected index stays within the list, so that the timer does not read past its end.
+			if(m_Weather.SelectedIndex >= m_Weather.CachedData.Count)
+				m_Weather.SelectedIndex = m_Weather.CachedData.Count-1;
 		}
 
 		private void buttonAddLocation_Click(object sender, System.EventArgs e)
@@ -647,12 +653,12 @@ namespace net.ralvarix.StirlingWeather
 				Cursor.Current = Cursors.WaitCursor;
 				try
 				{
-					m_Weather.GetForecastData(addLocation.SelectedStation.StationID, addLocation.ZipCode,"");
+					Stirling.WeatherCacheItem item = m_Weather.GetForecastData(addLocation.SelectedStation.StationID, addLocation.ZipCode,"");
 					LoadLocationsList();
-					// This assumes the new location is added at the end of CachedData, so it is
-					// the last row once the list is rebuilt.
-					listViewLocations.Items[listViewLocations.Items.Count-1].Selected = true;
-					m_Weather.SelectedIndex = listViewLocations.Items.Count-1;
+					// A new location is added at the end of CachedData, and a station that is saved
+					// already keeps its row; the rows follow CachedData's order.
+					listViewLocations.Items[m_Weather.CachedData.IndexOf(item)].Selected = true;
+					m_Weather.SelectedIndex = m_Weather.CachedData.IndexOf(item);
 					Cursor.Current = Cursors.Default;
 				}
 				catch
@@ -715,7 +721,10 @@ namespace net.ralvarix.StirlingWeather
 			{
 				Stirling.RadarImage image = comboBoxRadar.SelectedItem as Stirling.RadarImage;
 				Bitmap bmp = m_Weather.GetRadar(image.ImageFile,image.UrlBase);
+				Image old = pictureBoxRadar.Image;
 				pictureBoxRadar.Image = bmp;
+				if(old != null)
+					old.Dispose();
 				SetRadarSize();
 			}
 			Cursor.Current = Cursors.Default;
